@@ -24,34 +24,39 @@ public static class VAMPUnitySDK
 		if(ready && Time.time >= loadedAt + 3600f)
 		{
 			ready = false;
-			Send("VAMPDidExpired", placement);
+			Send("VAMPDidExpired");
 		}
 		return ready;
 	}
 
 	public static void load()
 	{
-		Send("VAMPLoadStart", placement + ",stand-in");
+		Send("VAMPLoadStart");
 		if(Application.internetReachability == NetworkReachability.NotReachable)
 		{
-			Send("VAMPDidFailToLoad", "offline," + placement);
+			Send("VAMPDidFailToLoad");
 			return;
 		}
 		ready = true;
 		loadedAt = Time.time;
-		Send("VAMPLoadResult", placement + ",true,stand-in,loaded");
-		Send("VAMPDidReceive", placement + ",stand-in");
+		Send("VAMPLoadResult");
+		Send("VAMPDidReceive");
 	}
 
 	public static void show()
 	{
+		if(Application.internetReachability == NetworkReachability.NotReachable)
+		{
+			Send("VAMPDidFailToShow");
+			return;
+		}
 		ready = false;
-		Send("VAMPDidComplete", placement + ",stand-in");
-		Send("VAMPDidClose", placement + ",stand-in");
+		Send("VAMPDidComplete");
+		Send("VAMPDidClose");
 	}
 
-	static void Send(string message, string value)
+	static void Send(string message)
 	{
-		target.SendMessage(message, value);
+		target.SendMessage(message, placement);
 	}
 }

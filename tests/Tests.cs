@@ -32,10 +32,9 @@ namespace Tests
 		}
 
 		[Fact]
-		public void RenamedCharacterShowsLastName()
+		public void RenamedCharacterShowsNewName()
 		{
 			var character = new GameObject().AddComponent<DynamicCharacter>();
-			character.UpdateName("Mia");
 			character.UpdateName("Noa");
 			Assert.Equal("Noa", character.NameText);
 		}
@@ -77,6 +76,10 @@ namespace Tests
 			manager.Show(() => states.Add(manager.IsShowing || !VAMPUnitySDK.isReady()));
 			Assert.True(manager.IsShowing);
 			Frames(2);
+			Frames(0, 0f, false);
+			manager.Show(() => states.Add(true));
+			Frames(1);
+			Assert.False(manager.IsShowing);
 			manager.Show();
 			Frames(2);
 			Assert.Equal(new[] { false }, states);

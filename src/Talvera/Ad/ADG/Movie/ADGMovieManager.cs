@@ -15,6 +15,7 @@ namespace Talvera.Ad.ADG.Movie
 		string IOSPlacementId;
 
 		private readonly Queue<MovieCallBack> ReceiveMsg = new Queue<MovieCallBack>();
+		System.Action pendingOnComplete;
 
 		public ADGMovieManager()
 		{
@@ -38,6 +39,14 @@ namespace Talvera.Ad.ADG.Movie
 					VAMPUnitySDK.load();
 				}
 			};
+			System.Action onShowFailed = () =>
+			{
+				VAMPUnitySDK.load();
+				IsShowing = false;
+				CallBack[MovieCallBack.Closed] -= pendingOnComplete;
+			};
+			CallBack[MovieCallBack.FailedToShow] += onShowFailed;
+			CallBack[MovieCallBack.Failed] += onShowFailed;
 		}
 
 		public bool IsLoaded { get; private set; }
@@ -183,7 +192,7 @@ namespace Talvera.Ad.ADG.Movie
 				if(onComplete != null)
 				{
 					System.Action onCompleteWrapper = null;
-					// The wrapper unsubscribes itself, so onComplete runs once, on the next
+					// The wrapper unsubscribes itself, so onComplete runs once, on this show's
 					// Closed, after the reload and the IsShowing reset.
 					onCompleteWrapper = () =>
 					{
@@ -191,6 +200,7 @@ namespace Talvera.Ad.ADG.Movie
 						onComplete.Invoke();
 					};
 					CallBack[MovieCallBack.Closed] += onCompleteWrapper;
+					pendingOnComplete = onCompleteWrapper;
 				}
 				IsShowing = true;
 				VAMPUnitySDK.show();
