@@ -1,5 +1,3 @@
-using Builds.Event.Script;
-
 namespace Builds.Event.Script
 {
     public class DynamicCharacter : Fungus.Character
